@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Created on first use by instance(); no scene copy is needed.
+/// Created on first use by instance() and kept across level loads; no scene copy is needed.
 /// </summary>
 public class GlobalGame : MonoBehaviour
 {
@@ -14,6 +14,7 @@ public class GlobalGame : MonoBehaviour
     {
       GameObject obj = new GameObject();
       obj.name = "Global Game";
+      DontDestroyOnLoad(obj);
       obj.transform.position = Vector3.zero;
       obj.transform.rotation = Quaternion.identity;
 
