@@ -25,7 +25,7 @@ public class ZoneGroup : MonoBehaviour
 
   public void kickstart(Vector3 basePos)
   {
-
+    spawnSlice_(basePos.x);
   }
 
   void Update()
@@ -58,22 +58,26 @@ public class ZoneGroup : MonoBehaviour
 
       if (minDistanceForGenerationShit_ > maxPos)
       {
-        // Instanciate a slice
-        GameObject sliceToSpawn = slices[Random.Range(0, slices.Length)];
-        float nextPos = getNextPos ();
-        GameObject newSlice = (Instantiate(sliceToSpawn, new Vector3(nextPos, sliceToSpawn.transform.position.y, sliceToSpawn.transform.position.z), Quaternion.identity) as GameObject);
-        newSlice.transform.parent = gameObject.transform;
-        // The tag lets the next pass and getNextPos see the new slice.
-        newSlice.transform.tag = groundTag.TagValue;
-
-        newSlice.GetComponent<ZoneSlice>().spawn();
-        ++actSliceCount_;
+        spawnSlice_(getNextPos ());
       }
 
       if (GameObject.FindGameObjectsWithTag (groundTag.TagValue).Length == 0 ||
           minDistanceForGenerationShit_ <= maxPos)
         break;
     }
+  }
+
+  void spawnSlice_(float nextPos)
+  {
+    // Instanciate a slice
+    GameObject sliceToSpawn = slices[Random.Range(0, slices.Length)];
+    GameObject newSlice = (Instantiate(sliceToSpawn, new Vector3(nextPos, sliceToSpawn.transform.position.y, sliceToSpawn.transform.position.z), Quaternion.identity) as GameObject);
+    newSlice.transform.parent = gameObject.transform;
+    // The tag lets the next pass and getNextPos see the new slice.
+    newSlice.transform.tag = groundTag.TagValue;
+
+    newSlice.GetComponent<ZoneSlice>().spawn();
+    ++actSliceCount_;
   }
 
   public bool isDone()
