@@ -137,8 +137,8 @@ public class InputManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only Press listeners can match. Matching is by name alone, so both Jump Press listeners see
-	/// the same event.
+	/// Only Press and LongPress listeners can match. Matching is by name and motion, so both Jump Press
+	/// listeners see the same event.
 	/// </summary>
 	public bool isInput(InputListenerInfo ili, bool removeOnFind = true) {
 		Debug.Log(inputEvents_.Count);
@@ -151,8 +151,9 @@ public class InputManager : MonoBehaviour {
 		}
 		switch (ili.motion) {
 			case Motion.Press:
+			case Motion.LongPress:
 				foreach (InputEvent ie in inputEvents_) {
-					if (ie.motion == Motion.Press && ili.name == ie.name) {
+					if (ie.motion == ili.motion && ili.name == ie.name) {
 						return true;
 					}
 				}

@@ -39,4 +39,25 @@ public abstract class Play : IDisposable
     Engine.Load("Game");
     seconds(3.1f);
   }
+
+  ZoneSlice slice_;
+
+  /// <summary>The game after its intro with no ground or spawner, so that only the enemies a test places come.</summary>
+  protected void quietGame()
+  {
+    Engine.Load("Game");
+    slice_ = find<ZoneGroup>("Zone Group 1").slices[0].GetComponent<ZoneSlice>();
+    find("Zones").SetActive(false);
+    find("Chicken Spawner").SetActive(false);
+    seconds(3.1f);
+  }
+
+  /// <summary>One of the level's enemies, placed at x on its own height.</summary>
+  protected GameObject enemy(string name, float x)
+  {
+    GameObject prefab = slice_.enemies.First(e => e.enemyPrefab.name == name).enemyPrefab;
+    return UnityEngine.Object.Instantiate(prefab, new Vector3(x, prefab.transform.position.y, 0), Quaternion.identity);
+  }
+
+  protected static Transform goblin => find("Goblin").transform;
 }
