@@ -8,8 +8,6 @@ public class FightTests : Play
 {
   const float leftMargin = -7.111f;
 
-  int sounds(string clip) => printed.Split('\n').Count(l => l.TrimEnd() == "sound " + clip);
-
   [Fact]
   public void KeysMoveJumpAndDashTheGoblinWithinTheScreenMargins()
   {

@@ -27,6 +27,8 @@ public abstract class Play : IDisposable
 
   protected string printed => printed_.ToString();
 
+  protected int sounds(string clip) => printed.Split('\n').Count(l => l.TrimEnd() == "sound " + clip);
+
   protected static void seconds(float s) => Engine.Frames((int)Math.Round(s * 60));
 
   protected static GameObject find(string name) => Engine.Objects().FirstOrDefault(g => g.name == name);
