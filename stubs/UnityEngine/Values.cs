@@ -19,7 +19,6 @@ namespace UnityEngine
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
     public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
     public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
-    public static Vector3 operator *(float f, Vector3 a) => a * f;
   }
 
   public struct Vector2
