@@ -136,8 +136,7 @@ namespace UnityEngine
       foreach ((float time, string method) e in clip_.events)
       {
         if (e.time < from || e.time > to || (e.time == to && !end)) continue;
-        foreach (MonoBehaviour b in gameObject.components_.OfType<MonoBehaviour>().ToArray())
-          Engine.call_(b, e.method);
+        Engine.send_(gameObject, e.method);
         if (plays != plays_) return false;
       }
       return true;
