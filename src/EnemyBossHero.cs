@@ -81,7 +81,7 @@ public class EnemyBossHero : Enemy
 				
 				StartCoroutine("dieLikeAPig_");
 			}
-			else {
+			else if (0 < life) {
 				audioSource.PlayOneShot(hitClip);
 				this.gameObject.GetComponent<Animator>().Play("BossHero - Hit");
 				StartCoroutine(invulnerable());	

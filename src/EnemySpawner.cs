@@ -56,8 +56,8 @@ public class EnemySpawner : MonoBehaviour
 			
 			float actFactor = 0;
 			for (int j = 0; enemies.Length > j; ++j) {
-				// Both bounds are strict, so a roll landing exactly on a boundary matches nothing.
-				if (actFactor < factor && factor < (actFactor + enemies[j].factor)) {
+				// Both bounds are inclusive, so every roll matches; a boundary goes to the lower slot.
+				if (actFactor <= factor && factor <= (actFactor + enemies[j].factor)) {
 					s = enemies[j];
 					break;
 				}

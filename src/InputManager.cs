@@ -60,7 +60,7 @@ public class InputManager : MonoBehaviour {
 
 	public static float eventTTL = 0.045f;
 	public static float minLongPressTime = 0.06f;
-	public static float minSwipeDelta = 5f;
+	public float minSwipeDelta = 5f;
 
 	public Text tmpTxt;
 
@@ -137,8 +137,8 @@ public class InputManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only Press and LongPress listeners can match. Matching is by name and motion, so both Jump Press
-	/// listeners see the same event.
+	/// Only Press and LongPress listeners can match, by name and motion. The matched event is removed
+	/// unless removeOnFind is false.
 	/// </summary>
 	public bool isInput(InputListenerInfo ili, bool removeOnFind = true) {
 		Debug.Log(inputEvents_.Count);
@@ -154,6 +154,9 @@ public class InputManager : MonoBehaviour {
 			case Motion.LongPress:
 				foreach (InputEvent ie in inputEvents_) {
 					if (ie.motion == ili.motion && ili.name == ie.name) {
+						if (removeOnFind) {
+							inputEvents_.Remove(ie);
+						}
 						return true;
 					}
 				}

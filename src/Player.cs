@@ -31,11 +31,10 @@ public class Player : MonoBehaviour
 		GameObject end = GameObject.FindWithTag("Ending");
 		if (null != end && end.activeInHierarchy && end.activeSelf) {
 			// The ending starts once the Ending object is less than 3 units right of the camera.
-			if (3 > end.transform.position.x - Camera.main.gameObject.transform.position.x) {
+			if (GameRuler.State.End != ruler_.state && 3 > end.transform.position.x - Camera.main.gameObject.transform.position.x) {
 				GameRuler.instance().state = GameRuler.State.End;
 				
-				// This runs every frame while the condition holds, so the coroutine restarts each
-				// frame.
+				// The state is End from here on, so this runs once and the coroutine starts once.
 				StopCoroutine("moveEnding_");
 				StartCoroutine("moveEnding_");
 			}
@@ -79,7 +78,7 @@ public class Player : MonoBehaviour
 		while (true) {
 			this.gameObject.transform.position += runSpeed * Time.deltaTime;
 			
-			if (5 > Time.timeSinceLevelLoad - startTime) {
+			if (5 <= Time.timeSinceLevelLoad - startTime) {
 				break;
 			}
 			yield return 0;

@@ -9,8 +9,8 @@ public class Prefs {
 		XmlSerializer ser = new XmlSerializer(typeof(T));
 		using (var stream = new MemoryStream()) {
 			ser.Serialize(stream, instance);
-			// Replaces any earlier value under this key. Load must decode it as ASCII too.
-			PlayerPrefs.SetString(name, Encoding.ASCII.GetString(stream.ToArray()));
+			// Replaces any earlier value under this key. Load must read it back as UTF-8 too.
+			PlayerPrefs.SetString(name, Encoding.UTF8.GetString(stream.ToArray()));
 		}
 	}
 
@@ -19,7 +19,7 @@ public class Prefs {
 		// A missing key returns default(T), which is null for classes.
 		if (PlayerPrefs.HasKey(name)) {
 			XmlSerializer ser = new XmlSerializer(typeof(T));
-			using (var stream = new MemoryStream(Encoding.ASCII.GetBytes(PlayerPrefs.GetString(name)))) {
+			using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(PlayerPrefs.GetString(name)))) {
 				XmlReaderSettings settings = new XmlReaderSettings();
 				// DTDs are skipped and no external resources are fetched.
 				settings.DtdProcessing = DtdProcessing.Ignore;

@@ -36,8 +36,8 @@ public class ZoneGroup : MonoBehaviour
     // Create new slices & clean old ones
     float maxPos = 0;
 
-    // Repeats in one frame until the furthest ground reaches x 5, so several slices can be added
-    // at once.
+    // Repeats in one frame until the furthest ground reaches x 5 or the group is done, so several
+    // slices can be added at once.
     while (true)
     {
       GameObject[] grounds = GameObject.FindGameObjectsWithTag (groundTag.TagValue);
@@ -61,7 +61,7 @@ public class ZoneGroup : MonoBehaviour
         spawnSlice_(getNextPos ());
       }
 
-      if (GameObject.FindGameObjectsWithTag (groundTag.TagValue).Length == 0 ||
+      if (isDone() || GameObject.FindGameObjectsWithTag (groundTag.TagValue).Length == 0 ||
           minDistanceForGenerationShit_ <= maxPos)
         break;
     }
@@ -90,19 +90,18 @@ public class ZoneGroup : MonoBehaviour
   {
     // We get the maximum position
     float maxPos = 0;
-    // The size used comes from the last ground in the search result, not necessarily the furthest;
-    // 1 when none is found. Every tagged ground needs a ZoneSlice.
+    // The size used comes from the furthest ground; 1 when none is found at x 0 or beyond. Every
+    // tagged ground needs a ZoneSlice.
     float sizeOfSlice = 1;
 
     GameObject[] grounds = GameObject.FindGameObjectsWithTag (groundTag.TagValue);
     foreach (GameObject g in grounds)
     {
-      if (g.transform.position.x > maxPos)
+      if (g.transform.position.x >= maxPos)
       {
         maxPos = g.transform.position.x;
+        sizeOfSlice = g.GetComponent<ZoneSlice>().size;
       }
-
-      sizeOfSlice = g.GetComponent<ZoneSlice>().size;
     }
 
     // E.g. furthest ground at 4 and size 2 give 6.

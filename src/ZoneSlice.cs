@@ -15,8 +15,8 @@ public class ZoneSlice : MonoBehaviour
   [Header("Enemies")]
   public SpawnInfo[] enemies = new SpawnInfo[0];
   /// <summary>
-  /// Counts are inclusive: max + 0.001 before flooring makes max reachable, e.g. 0 and 2 give 0, 1
-  /// or 2 enemies.
+  /// Counts are inclusive: max + 0.999 before flooring gives max about the same chance as the others,
+  /// e.g. 0 and 2 give 0, 1 or 2 enemies.
   /// </summary>
   public float minEnemiesToSpawn;
   public float maxEnemiesToSpawn = 2;
@@ -33,7 +33,7 @@ public class ZoneSlice : MonoBehaviour
 
   public void spawn()
   {
-    int amount = (int)Mathf.Floor(Random.Range(minEnemiesToSpawn, maxEnemiesToSpawn + 0.001f));
+    int amount = (int)Mathf.Floor(Random.Range(minEnemiesToSpawn, maxEnemiesToSpawn + 0.999f));
     for (int i = 0; amount > i; ++i)
     {
       SpawnInfo info = null;
@@ -44,9 +44,9 @@ public class ZoneSlice : MonoBehaviour
       float factorCount = 0;
       for (int j = 0; enemies.Length > j; ++j)
       {
-        // Comparisons are strict: a roll exactly on a boundary matches nothing, and the return
-        // then drops all remaining enemies. An empty list spawns none.
-        if (factorCount < rand && rand < factorCount + enemies[j].factor)
+        // Both bounds are inclusive, so every roll matches and only an empty list reaches the
+        // return, which spawns none.
+        if (factorCount <= rand && rand <= factorCount + enemies[j].factor)
         {
           info = enemies[j];
           break;

@@ -56,6 +56,11 @@ public class LevelTests : Play
 
     Assert.Equal(12, placed.Count);
     Assert.Equal(4, boss.GetChild(0).position.x - first.GetChild(first.childCount - 1).position.x, 3);
+
+    GameObject nearer = Object.Instantiate(find<ZoneGroup>("Zone Group 1").slices[0], Vector3.zero, Quaternion.identity);
+    nearer.tag = "Ground";
+    nearer.GetComponent<ZoneSlice>().size = 1;
+    Assert.Equal(GameObject.FindGameObjectsWithTag("Ground").Max(g => g.transform.position.x) + 4, find<ZoneGroup>("Zone Group Boss").getNextPos());
   }
 
   [Fact]
@@ -152,6 +157,8 @@ public class LevelTests : Play
     seconds(1);
     Assert.Equal(sky, find("Sky").transform.position.x);
     Assert.Equal(goblin + 5, find("Goblin").transform.position.x, 1);
+    Assert.Null(find("Score Board"));
+    seconds(4.1f);
     Assert.Equal("" + ruler.getScore(), find<UnityEngine.UI.Text>("Score Board Score").text);
     Assert.Equal("" + ruler.getChicken(), find<UnityEngine.UI.Text>("Score Board Chickens").text);
   }

@@ -17,6 +17,8 @@ public class PrefsTests
 
     Assert.Equal("goblin", r.name);
     Assert.Equal(3, r.count);
+    Prefs.Save("record", new Record { name = "Gobelin à la hache" });
+    Assert.Equal("Gobelin à la hache", Prefs.Load<Record>("record").name);
   }
 
   [Fact]
