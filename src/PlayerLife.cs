@@ -88,7 +88,7 @@ public class PlayerLife : MonoBehaviour
     // causes knockback.
     justInvulnerable_ = true;
 
-    float actTime = Time.timeSinceLevelLoad;
+    float startTime = Time.timeSinceLevelLoad;
     Color prevColor = gameObject.GetComponent<Renderer>().material.color;
     yield return 0;
     justInvulnerable_ = false;
@@ -97,18 +97,18 @@ public class PlayerLife : MonoBehaviour
     // With invulnerabilityTime 2 there is no blink until 0.18s, then slow blinks (0.24s per cycle)
     // until 1.2s, then fast blinks (0.16s) until 2s. Time is checked only between cycles, so a
     // phase can run over by up to one cycle.
-    while (Time.timeSinceLevelLoad - actTime < ((invulnerabilityTime * 9 / 100)))
+    while (Time.timeSinceLevelLoad - startTime < ((invulnerabilityTime * 9 / 100)))
     {
       yield return 0;
     }
-    while (Time.timeSinceLevelLoad - actTime < ((invulnerabilityTime * 6 / 10)))
+    while (Time.timeSinceLevelLoad - startTime < ((invulnerabilityTime * 6 / 10)))
     {
       yield return new WaitForSeconds(slowBlinkTimePadd);
       gameObject.GetComponent<Renderer>().material.color = new Color(prevColor.r, prevColor.g, prevColor.b, 0.25f);
       yield return new WaitForSeconds(slowBlinkTimePadd);
       gameObject.GetComponent<Renderer>().material.color = new Color(prevColor.r, prevColor.g, prevColor.b);
     }
-    while (Time.timeSinceLevelLoad - actTime < (invulnerabilityTime))
+    while (Time.timeSinceLevelLoad - startTime < (invulnerabilityTime))
     {
       yield return new WaitForSeconds(fastBlinkTimePadd);
       gameObject.GetComponent<Renderer>().material.color = new Color(prevColor.r, prevColor.g, prevColor.b, 0.25f);
