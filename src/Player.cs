@@ -92,8 +92,8 @@ public class Player : MonoBehaviour
 	void updateNormal_() {
 		// Each background moves by -runSpeed scaled by its parallaxFactor, which looks like the
 		// player running forward.
-		Background[] bigs = FindObjectsOfType<Background>();
-		foreach (Background i in bigs) {
+		Background[] backgrounds = FindObjectsOfType<Background>();
+		foreach (Background i in backgrounds) {
 			i.move(-runSpeed * Time.deltaTime);
 		}
 	}
@@ -102,8 +102,8 @@ public class Player : MonoBehaviour
 	}
 
 	void updateEnd_() {
-		Background[] bigs = GameObject.FindObjectsOfType<Background>();
-		foreach (Background i in bigs) {
+		Background[] backgrounds = GameObject.FindObjectsOfType<Background>();
+		foreach (Background i in backgrounds) {
 			// A zero step stops the scrolling and also sets each background's horizontal speed to
 			// 0.
 			i.move(Vector3.zero);
