@@ -89,8 +89,7 @@ public class InputManager : MonoBehaviour {
 		treatEvents_();
 
 		foreach (InputListenerInfo ili in inputListeners_) {
-			bool isIn = isInput(ili);
-			if (isIn) {
+			if (isInput(ili)) {
 				Debug.Log(ili.id+" "+ili.name+" "+ili.motion+" "+ili.isMobile+" ");
 			}
 		}
