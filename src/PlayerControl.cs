@@ -142,8 +142,6 @@ public class PlayerControl : MonoBehaviour
 
   void moveTo_(Vector3 destination)
   {
-    Vector3 desiredPosition = destination;
-
     // Margin on each side is width * (1 - factor), e.g. 1000px and 0.9 give 100px, so x is clamped
     // between the world x of 100px and 900px.
     float minDistFromSideScreenBound = Screen.width - (Screen.width * minMaxScreenBoundDistanceFactor);
@@ -152,18 +150,18 @@ public class PlayerControl : MonoBehaviour
     float maxXWorld = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width - minDistFromSideScreenBound, 0, 0)).x;
 
     // Only x is clamped; y and z always pass through unchanged.
-    if (minXWorld > desiredPosition.x)
+    if (minXWorld > destination.x)
     {
-      gameObject.transform.position = new Vector3(minXWorld, desiredPosition.y, desiredPosition.z);
+      gameObject.transform.position = new Vector3(minXWorld, destination.y, destination.z);
     }
     else
-    if (maxXWorld < desiredPosition.x)
+    if (maxXWorld < destination.x)
     {
-      gameObject.transform.position = new Vector3(maxXWorld, desiredPosition.y, desiredPosition.z);
+      gameObject.transform.position = new Vector3(maxXWorld, destination.y, destination.z);
     }
     else
     {
-      gameObject.transform.position = desiredPosition;
+      gameObject.transform.position = destination;
     }
   }
 
